@@ -10,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
-using DevExpress.Utils.Win;
 using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -246,7 +245,7 @@ namespace PageEditor.UI
                 // Controls.Find searches nested controls for the "layout_{ModuleId}" layout
                 // created in createModule, so modules must be built before groups. A missing name
                 // makes Find return an empty array, and the [0] index then throws.
-                LayoutControl curLayout = (LayoutControl)layout.Controls.Find(layoutName, true)[0];
+                LayoutControl curLayout = String.IsNullOrEmpty(t.ModuleId) ? layout : (LayoutControl)layout.Controls.Find(layoutName, true)[0];
                 LayoutControlItem layoutControlItem = curLayout.AddItem("", gc);
                 layoutControlItem.TextVisible = false;
                 layoutControlItem.Padding = new DevExpress.XtraLayout.Utils.Padding(3, 3, 3, 10);
