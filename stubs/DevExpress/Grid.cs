@@ -85,7 +85,7 @@ namespace DevExpress.XtraGrid
 {
     public class GridControl : Control
     {
-        private readonly DataGridView _grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false };
+        private readonly DataGridView _grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, EditMode = DataGridViewEditMode.EditOnEnter };
         private GridView _view = new GridView();
         private object _dataSource;
         private TextEdit _editor;
@@ -99,11 +99,6 @@ namespace DevExpress.XtraGrid
                     return;
                 e.Cancel = true;
                 ShowEditor(e.RowIndex, e.ColumnIndex);
-            };
-            _grid.CellClick += (s, e) =>
-            {
-                if (e.RowIndex >= 0 && ColumnEdit(e.ColumnIndex) != null)
-                    ShowEditor(e.RowIndex, e.ColumnIndex);
             };
             _grid.Scroll += (s, e) => CloseEditor();
         }
@@ -163,7 +158,11 @@ namespace DevExpress.XtraGrid
             editor.Text = dataRow[field].ToString();
             editor.TextChanged += (s, e) => dataRow[field] = editor.Text;
             editor.Bounds = _grid.GetCellDisplayRectangle(column, row, false);
-            editor.Leave += (s, e) => BeginInvoke((Action)CloseEditor);
+            editor.Leave += (s, e) => BeginInvoke((Action)(() =>
+            {
+                if (_editor == editor)
+                    CloseEditor();
+            }));
             _grid.Controls.Add(editor);
             _editor = editor;
             editor.Focus();

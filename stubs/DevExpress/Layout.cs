@@ -237,6 +237,7 @@ namespace DevExpress.XtraLayout
             int height = Arrange(true);
             if (AutoScrollMinSize.Height != height)
                 AutoScrollMinSize = new Size(0, height);
+            VerticalScroll.LargeChange = Math.Max(ClientSize.Height - 20, 1);
             Invalidate();
         }
 
