@@ -505,20 +505,70 @@ namespace DevExpress.XtraEditors.Controls
         }
     }
 
-    /// <summary>A month calendar; DateTime is the chosen day.</summary>
-    public class CalendarControl : MonthCalendar
+    /// <summary>A month of days to click, with buttons to the month before and after; DateTime is the chosen day.</summary>
+    public class CalendarControl : Control
     {
+        private readonly Label _title = new Label { TextAlign = ContentAlignment.MiddleCenter };
+        private readonly Label[] _days = new Label[42];
+        private DateTime _date = DateTime.Today;
+        private DateTime _month;
+
         public CalendarControl()
         {
-            MaxSelectionCount = 1;
+            BackColor = SystemColors.Window;
+            var previous = new Button { Text = "<" };
+            previous.Click += (s, e) => ShowMonth(_month.AddMonths(-1));
+            var next = new Button { Text = ">" };
+            next.Click += (s, e) => ShowMonth(_month.AddMonths(1));
+            Controls.AddRange(new Control[] { previous, _title, next });
+            foreach (char name in "日一二三四五六")
+                Controls.Add(new Label { Text = name.ToString(), TextAlign = ContentAlignment.MiddleCenter });
+            for (int i = 0; i < _days.Length; i++)
+            {
+                var day = _days[i] = new Label { TextAlign = ContentAlignment.MiddleCenter };
+                day.Click += (s, e) => DateTime = (DateTime)day.Tag;
+                Controls.Add(day);
+            }
+            ShowMonth(_date);
         }
 
         public CalendarTimeProperties CalendarTimeProperties { get; } = new CalendarTimeProperties();
 
         public DateTime DateTime
         {
-            get { return SelectionStart.Date; }
-            set { SetDate(value); }
+            get { return _date; }
+            set
+            {
+                _date = value.Date;
+                ShowMonth(_date);
+            }
+        }
+
+        private void ShowMonth(DateTime month)
+        {
+            _month = new DateTime(month.Year, month.Month, 1);
+            _title.Text = _month.ToString("yyyy-MM");
+            DateTime first = _month.AddDays(-(int)_month.DayOfWeek);
+            for (int i = 0; i < _days.Length; i++)
+            {
+                DateTime day = first.AddDays(i);
+                _days[i].Tag = day;
+                _days[i].Text = day.Day.ToString();
+                _days[i].ForeColor = day.Month == _month.Month ? SystemColors.ControlText : SystemColors.GrayText;
+                _days[i].BackColor = day == _date ? SystemColors.Highlight : SystemColors.Window;
+            }
+        }
+
+        /// <summary>A row for the month, one for the day names, six for the days; seven columns.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            int w = ClientSize.Width / 7, h = ClientSize.Height / 8;
+            Controls[0].SetBounds(0, 0, w, h);
+            Controls[1].SetBounds(w, 0, w * 5, h);
+            Controls[2].SetBounds(w * 6, 0, w, h);
+            for (int i = 3; i < Controls.Count; i++)
+                Controls[i].SetBounds((i - 3) % 7 * w, ((i - 3) / 7 + 1) * h, w, h);
         }
     }
 }
