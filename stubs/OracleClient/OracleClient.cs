@@ -39,7 +39,7 @@ namespace System.Data.OracleClient
         public void Dispose() => Inner.Dispose();
     }
 
-    public sealed class OracleTransaction : IDisposable
+    public sealed class OracleTransaction
     {
         internal readonly NpgsqlTransaction Inner;
 
@@ -51,8 +51,6 @@ namespace System.Data.OracleClient
         public void Commit() => Inner.Commit();
 
         public void Rollback() => Inner.Rollback();
-
-        public void Dispose() => Inner.Dispose();
     }
 
     public sealed class OracleParameter
@@ -114,14 +112,12 @@ namespace System.Data.OracleClient
 
         public OracleParameter AddWithValue(string name, object value) => Add(new OracleParameter(name, value));
 
-        public void Clear() => _items.Clear();
-
         public IEnumerator<OracleParameter> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public sealed class OracleCommand : IDisposable
+    public sealed class OracleCommand
     {
         private static readonly Regex BareSysdate = new Regex(@"\bsysdate\b(?!\s*\()", RegexOptions.IgnoreCase);
 
@@ -162,8 +158,6 @@ namespace System.Data.OracleClient
             return -1;
         }
 
-        public object ExecuteScalar() => Build().ExecuteScalar();
-
         internal NpgsqlCommand Build()
         {
             var cmd = new NpgsqlCommand { Connection = Connection.Inner, Transaction = Transaction?.Inner };
@@ -187,10 +181,6 @@ namespace System.Data.OracleClient
                     cmd.Parameters.Add(p.ToNpgsql(p.ParameterName));
             }
             return cmd;
-        }
-
-        public void Dispose()
-        {
         }
     }
 
