@@ -78,6 +78,7 @@ namespace PageEditor.Tests
             // The given text SQL formats the photo's bytes into the statement, which no database takes.
             var photo = new Kh_photoBE { Cid = cid, Photo = Picture(2, Color.Red), Photo_memo = "" };
             Assert.NotEqual("", _photos.AddKhPic(photo));
+            Assert.NotEqual("", _photos.UpdateKhPic(photo));
             Assert.NotEqual("", manager.AddKhPic(photo));
             Assert.NotEqual("", manager.UpdateKhPic(photo));
             Assert.Equal(0, _photos.GetDateByID(cid).Rows.Count);
