@@ -31,10 +31,28 @@ namespace PageEditor.Tests
             {
                 Work.Add(() =>
                 {
-                    try { action(); }
+                    // A dialog that no step answers is closed after a while and fails the test.
+                    var unanswered = new List<string>();
+                    var watchdog = new System.Windows.Forms.Timer { Interval = 5000 };
+                    watchdog.Tick += (s, e) =>
+                    {
+                        foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        {
+                            unanswered.Add(form.GetType().Name);
+                            form.Close();
+                        }
+                    };
+                    watchdog.Start();
+                    try
+                    {
+                        action();
+                        if (unanswered.Count > 0)
+                            throw new InvalidOperationException("unanswered dialogs: " + string.Join(", ", unanswered));
+                    }
                     catch (Exception e) { error = e; }
                     finally
                     {
+                        watchdog.Dispose();
                         foreach (var form in Application.OpenForms.Cast<Form>().ToList())
                             form.Dispose();
                         done.Set();
