@@ -1,10 +1,8 @@
 #!/usr/bin/env bash
-# Starts PostgreSQL, makes the checkup role and database afresh, and loads the Oracle stand-in's
-# SQL and db/schema.sql. Shared by the test and start commands.
+# Makes the checkup role and database afresh on the running PostgreSQL (scripts/setup.sh starts
+# it), and loads the Oracle stand-in's SQL, db/schema.sql and any SQL files named.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-service postgresql start >/dev/null
-for i in $(seq 30); do runuser -u postgres -- pg_isready -q && break; sleep 1; done
 psql_admin() { PGOPTIONS=--client-min-messages=warning runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 "$@"; }
 psql_admin -c "drop database if exists checkup"
 psql_admin -tAc "select 1 from pg_roles where rolname = 'checkup'" | grep -q 1 \

@@ -3,10 +3,7 @@
 # tests under Xvfb. Ends with the line "N passed, N failed".
 set -euo pipefail
 cd "$(dirname "$0")/.."
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! fc-list | grep -qi wqy; then
-  apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb fonts-wqy-microhei >/dev/null
-fi
+bash scripts/setup.sh
 bash scripts/db.sh
 dotnet build PageEditor.sln -c Release -nologo -v q
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
