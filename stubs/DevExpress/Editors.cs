@@ -119,6 +119,12 @@ namespace DevExpress.XtraEditors
             Properties = properties;
             Combo.Enter += (s, e) => Sync();
             Combo.DropDown += (s, e) => Sync();
+            // Mono's drop-down list raises no TextChanged when an item is chosen.
+            Combo.SelectedIndexChanged += (s, e) =>
+            {
+                if (Combo.DropDownStyle == ComboBoxStyle.DropDownList)
+                    OnTextChanged(e);
+            };
         }
 
         public RepositoryItemComboBox Properties { get; }

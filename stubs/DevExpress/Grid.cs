@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress WinForms grid (XtraGrid), on System.Windows.Forms' DataGridView. No
 // registry serves DevExpress. The grid shows its DataSource in the view's columns and edits it in
 // place; a column with a ColumnEdit gets that editor over the cell, writing its text into the row.
+// What is typed in a cell goes into its row at once, and the new-item row adds one row to the table.
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -85,7 +86,7 @@ namespace DevExpress.XtraGrid
 {
     public class GridControl : Control
     {
-        private readonly DataGridView _grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, EditMode = DataGridViewEditMode.EditOnEnter };
+        private readonly DataGridView _grid = new NewItemRowGrid { Dock = DockStyle.Fill, AutoGenerateColumns = false, EditMode = DataGridViewEditMode.EditOnEnter };
         private GridView _view = new GridView();
         private object _dataSource;
         private TextEdit _editor;
@@ -101,6 +102,11 @@ namespace DevExpress.XtraGrid
                 ShowEditor(e.RowIndex, e.ColumnIndex);
             };
             _grid.Scroll += (s, e) => CloseEditor();
+            _grid.EditingControlShowing += (s, e) =>
+            {
+                e.Control.TextChanged -= CommitCell;
+                e.Control.TextChanged += CommitCell;
+            };
         }
 
         public bool UseEmbeddedNavigator { get; set; }
@@ -168,11 +174,35 @@ namespace DevExpress.XtraGrid
             editor.Focus();
         }
 
+        private void CommitCell(object sender, EventArgs e)
+        {
+            if (_grid.IsCurrentCellInEditMode)
+                _grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+        }
+
         private void CloseEditor()
         {
             if (_editor != null)
                 _grid.Controls.Remove(_editor);
             _editor = null;
+        }
+
+        /// <summary>
+        /// Entering the new-item row adds one empty row to the table and moves the current cell into it.
+        /// Mono's own handling starts a pending row twice, storing the first one empty and keeping what
+        /// is typed in the second one outside the table.
+        /// </summary>
+        private class NewItemRowGrid : DataGridView
+        {
+            protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+            {
+                int column = CurrentCellAddress.X;
+                DataTable table = (DataTable)DataSource;
+                AllowUserToAddRows = false;
+                table.Rows.Add(table.NewRow());
+                AllowUserToAddRows = true;
+                CurrentCell = this[column, NewRowIndex - 1];
+            }
         }
     }
 }

@@ -122,7 +122,11 @@ namespace PageEditor.Tests
                 cells.CurrentCell = cells[3, 0];
                 cells.BeginEdit(false);
                 cells.Controls.OfType<ComboBoxEdit>().Single().Text = "无";
-                ((DataTable)grid.DataSource).Rows.Add("", "另一单位");
+                int added = cells.NewRowIndex;
+                cells.CurrentCell = cells[2, added];
+                cells.Controls.OfType<ComboBoxEdit>().Single().Text = "一车间" + q.P;
+                cells.CurrentCell = cells[1, added];
+                cells.EditingControl.Text = "另一单位";
 
                 ClickSave(form);
             });
@@ -141,6 +145,7 @@ namespace PageEditor.Tests
             Assert.Equal("2018.03.01—2020.06.30", (string)rows[0]["dict"][q.Col("date")]);
             Assert.Equal("无", (string)rows[0]["dict"][q.Col("have")]);
             Assert.Equal("另一单位", (string)rows[1]["dict"][q.Col("unit")]);
+            Assert.Equal("一车间" + q.P, (string)rows[1]["dict"][q.Col("shop")]);
         }
 
         [Fact]
