@@ -49,11 +49,10 @@ create table q_result (
     key varchar(100), value varchar(4000)
 );
 
--- The first eight columns take the eight values of an insert without a column list.
 create table kh_photo (
     photo_id integer primary key, cid integer, photo bytea not null, create_by integer,
-    modify_by integer, createtime timestamp, use_state_id integer, photo_memo varchar(200),
-    modifytime timestamp
+    modify_by integer, createtime timestamp, modifytime timestamp, use_state_id integer,
+    photo_memo varchar(200)
 );
 
 create sequence seq_kh_photo;

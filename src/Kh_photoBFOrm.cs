@@ -86,16 +86,20 @@ namespace PageEditor
             String error = string.Empty;
             try
             {               
-                // Values other than the memo are formatted straight into the text; only the memo
-                // travels as a parameter.
-                string sql = "  insert into kh_photo value  (seq_kh_photo.nextval, " +
-                            string.Format(" {0}, ", kh_photoBE.Cid) +
-                            string.Format(" {0}, ", kh_photoBE.Photo) +
-                            string.Format(" {0}, ", kh_photoBE.Create_by) +
-                            string.Format(" {0}, ", kh_photoBE.Modify_by) +
+                // The values travel as parameters; MODIFYTIME stays empty until the photo is
+                // changed.
+                string sql = "  insert into kh_photo (PHOTO_ID, CID, PHOTO, CREATE_BY, MODIFY_BY, CREATETIME, USE_STATE_ID, PHOTO_MEMO) values  (seq_kh_photo.nextval, " +
+                            " :p_cid, " +
+                            " :p_photo, " +
+                            " :p_create_by, " +
+                            " :p_modify_by, " +
                             "    sysdate,     1, " +
                             " :p_photo_memo ) ";
                 QueryParameterCollection para_qc = new QueryParameterCollection();
+                para_qc.Add("p_cid", kh_photoBE.Cid, DbType.Int32);
+                para_qc.Add("p_photo", kh_photoBE.Photo, DbType.Binary);
+                para_qc.Add("p_create_by", kh_photoBE.Create_by, DbType.Int32);
+                para_qc.Add("p_modify_by", kh_photoBE.Modify_by, DbType.Int32);
                 // A null memo is sent as DBNull because a null parameter value is not treated as
                 // SQL NULL.
                 para_qc.Add("p_photo_memo", (object)kh_photoBE.Photo_memo ?? DBNull.Value, DbType.String);
@@ -127,15 +131,19 @@ namespace PageEditor
             try
             {
                 string sql = "  update KH_PHOTO set " +
-                    string.Format(" PHOTO = {0}, ", kh_photoBE.Photo) +   
-                    string.Format(" MODIFY_BY = {0},", kh_photoBE.Modify_by)+
+                    " PHOTO = :p_photo, " +   
+                    " MODIFY_BY = :p_modify_by," +
                      " MODIFYTIME = sysdate " +
-                     string.Format(" where CID = {0} ", kh_photoBE.Cid);
+                     " where CID = :p_cid ";
+                QueryParameterCollection para_qc = new QueryParameterCollection();
+                para_qc.Add("p_photo", kh_photoBE.Photo, DbType.Binary);
+                para_qc.Add("p_modify_by", kh_photoBE.Modify_by, DbType.Int32);
+                para_qc.Add("p_cid", kh_photoBE.Cid, DbType.Int32);
                 if (this.oda.IsClosed)
                 {
                     this.oda.Open();
                 }
-                this.oda.ExecuteNonQuery(sql);
+                this.oda.ExecuteNonQuery(CommandType.Text, sql, para_qc);
             }
             catch (Exception ee)
             {
@@ -183,9 +191,11 @@ namespace PageEditor
                         // end.
                         MemoryStream ms = new MemoryStream(b, true);
                         ms.Write(b, 0, b.Length);
-                        // Bitmap reads the stream from its start; it is closed right after the
-                        // Bitmap is built.
-                        ima = new Bitmap(ms);
+                        // Bitmap reads the stream from its start. The image is copied so that it
+                        // no longer needs the stream, which is closed right after.
+                        Bitmap bitmap = new Bitmap(ms);
+                        ima = new Bitmap(bitmap);
+                        bitmap.Dispose();
                         ms.Close();
                     }
                 }
@@ -247,8 +257,7 @@ namespace PageEditor
             string result = "0";
             odb.SetParameters("p_cid", bean.Cid, OracleType.Int32);//编号
             odb.SetParameters("p_photo", bean.Photo, OracleType.Blob);//照片
-            // The modifier is taken from Create_by, not Modify_by.
-            odb.SetParameters("p_modify_by", bean.Create_by, OracleType.Int32);//修改人
+            odb.SetParameters("p_modify_by", bean.Modify_by, OracleType.Int32);//修改人
             odb.SetParameters("p_flag", result, OracleType.VarChar);
             odb.OracleCmd.Parameters["p_flag"].Direction = ParameterDirection.Output;//不输入
             odb.OracleCmd.Parameters["p_flag"].Size = 100;//长度

@@ -643,15 +643,15 @@ namespace PageEditor
             string rtnVal = String.Empty;
             try
             {
-                string sql = "  insert into kh_photo values" +
+                string sql = "  insert into kh_photo (PHOTO_ID, CID, PHOTO, CREATE_BY, MODIFY_BY, CREATETIME, USE_STATE_ID, PHOTO_MEMO) values" +
                                "  (seq_kh_photo.nextval, " +
-                               string.Format(" {0}, ", kh_photoBE.Cid) +
-                               string.Format(" {0}, ", kh_photoBE.Photo) +
-                               string.Format(" {0}, ", kh_photoBE.Create_by) +
-                               string.Format(" {0}, ", kh_photoBE.Modify_by) +
+                               " :p0, " +
+                               " :p1, " +
+                               " :p2, " +
+                               " :p3, " +
                                     "    sysdate,     1, " +
-                               string.Format(" {0} ) ", kh_photoBE.Photo_memo);
-                _dbHelper.ExecuteNonQuery(sql);
+                               " :p4 ) ";
+                _dbHelper.ExecuteNonQuery(sql, kh_photoBE.Cid, kh_photoBE.Photo, kh_photoBE.Create_by, kh_photoBE.Modify_by, kh_photoBE.Photo_memo);
             }
             catch (Exception ex)
             {
@@ -671,11 +671,11 @@ namespace PageEditor
             try
             {
                 string sql = "  update KH_PHOTO set " +
-                            string.Format(" PHOTO = {0}, ", kh_photoBE.Photo) +
-                            string.Format(" MODIFY_BY = {0},", kh_photoBE.Modify_by) +
+                            " PHOTO = :p0, " +
+                            " MODIFY_BY = :p1," +
                             " MODIFYTIME = sysdate " +
-                            string.Format(" where CID = {0} ", kh_photoBE.Cid);
-                _dbHelper.ExecuteNonQuery(sql);
+                            " where CID = :p2 ";
+                _dbHelper.ExecuteNonQuery(sql, kh_photoBE.Photo, kh_photoBE.Modify_by, kh_photoBE.Cid);
             }
             catch (Exception ex)
             {

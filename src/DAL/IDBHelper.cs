@@ -20,7 +20,7 @@ namespace Checkup.DAL
 
         int Delete<T>(T t) where T : new();
 
-        int ExecuteNonQuery(string sql);
+        int ExecuteNonQuery(string sql, params object[] values);
 
         DataTable Query(string sql);
     }

@@ -100,12 +100,18 @@ namespace Checkup.DAL
                 cmd.CommandText = string.Format("delete from {0} where {1}", TableName(typeof(T)), KeyCondition(item, cmd)));
         }
 
-        public int ExecuteNonQuery(string sql)
+        /// <summary>
+        /// 执行 SQL，values 依次作为参数 :p0、:p1 …… 传递
+        /// </summary>
+        public int ExecuteNonQuery(string sql, params object[] values)
         {
             using (var conn = new OracleConnection(_connectionString))
             {
                 conn.Open();
-                return new OracleCommand(sql, conn).ExecuteNonQuery();
+                var cmd = new OracleCommand(sql, conn);
+                foreach (object value in values)
+                    AddParameter(cmd, value);
+                return cmd.ExecuteNonQuery();
             }
         }
 

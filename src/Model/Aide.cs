@@ -19,7 +19,7 @@ namespace PageEditor.Model
         /// 辅助表 值（用来填充select,radio,checkbox等具备选项的表单元素）
         /// </summary>
         [DataField(ColumnName = "VALUE", Size = 4000)]
-        public int Value { get; set; }
+        public string Value { get; set; }
         #endregion
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for System.Data.OracleClient and the Oracle server behind it. No Oracle server can be had
 // here, so each command hands on to PostgreSQL through Npgsql. The SQL stays as its callers wrote it;
-// only what PostgreSQL lacks is bridged: bare sysdate, stored procedures called with named arguments
+// only what PostgreSQL lacks is bridged: bare sysdate, a sequence's nextval, stored procedures called with named arguments
 // (lower-cased, as PostgreSQL stores unquoted names) and their output values read back into the
 // command's parameters. OracleClient.sql supplies dual and sys_guid().
 using System.Collections;
@@ -120,6 +120,7 @@ namespace System.Data.OracleClient
     public sealed class OracleCommand
     {
         private static readonly Regex BareSysdate = new Regex(@"\bsysdate\b(?!\s*\()", RegexOptions.IgnoreCase);
+        private static readonly Regex NextVal = new Regex(@"\b(\w+)\.nextval\b", RegexOptions.IgnoreCase);
 
         public OracleCommand()
         {
@@ -176,7 +177,7 @@ namespace System.Data.OracleClient
             }
             else
             {
-                cmd.CommandText = BareSysdate.Replace(CommandText, "localtimestamp(0)");
+                cmd.CommandText = NextVal.Replace(BareSysdate.Replace(CommandText, "localtimestamp(0)"), "nextval('$1')");
                 foreach (var p in Parameters)
                     cmd.Parameters.Add(p.ToNpgsql(p.ParameterName));
             }

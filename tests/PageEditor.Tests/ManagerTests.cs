@@ -49,6 +49,10 @@ namespace PageEditor.Tests
             Assert.True(_manager.Delete(changed));
             Assert.Null(_manager.GetModel<Page>($"code='{code}'"));
             Assert.False(_manager.Delete(changed));
+
+            var aide = new Aide { Key = Db.NewId(), Value = "有;无" };
+            Assert.True(_manager.Add(aide));
+            Assert.Equal("有;无", _manager.GetModel<Aide>($"key='{aide.Key}'").Value);
         }
 
         [Fact]

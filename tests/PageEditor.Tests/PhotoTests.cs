@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -34,7 +35,7 @@ namespace PageEditor.Tests
             Assert.Equal(7, row["create_by"]);
             Assert.Equal("正面", row["photo_memo"]);
 
-            _photos.UpDate(new Kh_photoBE { Cid = cid, Photo = Picture(6, Color.Blue), Create_by = 8 }, ref error, 8);
+            _photos.UpDate(new Kh_photoBE { Cid = cid, Photo = Picture(6, Color.Blue), Modify_by = 8 }, ref error, 8);
             Assert.Equal("", error);
             Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)_photos.GetImageByCid(cid)).GetPixel(0, 0).ToArgb());
             Assert.Equal(8, _photos.GetPhotoByCId(cid).Rows[0]["modify_by"]);
@@ -75,13 +76,19 @@ namespace PageEditor.Tests
             Assert.Equal("", manager.DeleteKhPic(cid + 1000000));
             Assert.Equal(0, manager.GetPhotoByCId(cid + 1000000).Rows.Count);
 
-            // The given text SQL formats the photo's bytes into the statement, which no database takes.
-            var photo = new Kh_photoBE { Cid = cid, Photo = Picture(2, Color.Red), Photo_memo = "" };
-            Assert.NotEqual("", _photos.AddKhPic(photo));
-            Assert.NotEqual("", _photos.UpdateKhPic(photo));
-            Assert.NotEqual("", manager.AddKhPic(photo));
-            Assert.NotEqual("", manager.UpdateKhPic(photo));
-            Assert.Equal(0, _photos.GetDateByID(cid).Rows.Count);
+            foreach (var (add, update) in new (Func<Kh_photoBE, string>, Func<Kh_photoBE, string>)[] { (_photos.AddKhPic, _photos.UpdateKhPic), (manager.AddKhPic, manager.UpdateKhPic) })
+            {
+                var photo = new Kh_photoBE { Cid = cid = Db.NewNumber(), Photo = Picture(2, Color.Red), Create_by = 3, Modify_by = 3, Photo_memo = "正面" };
+                Assert.Equal("", add(photo));
+                Assert.Equal(2, _photos.GetImageByCid(cid).Width);
+                photo.Photo = Picture(5, Color.Blue);
+                photo.Modify_by = 4;
+                Assert.Equal("", update(photo));
+                Assert.Equal(5, _photos.GetImageByCid(cid).Width);
+                var row = _photos.GetDateByID(cid).Rows[0];
+                Assert.Equal(new object[] { 3, 4, 1, "正面" }, new[] { row["create_by"], row["modify_by"], row["use_state_id"], row["photo_memo"] });
+                Assert.NotEqual(DBNull.Value, row["modifytime"]);
+            }
         }
     }
 }
