@@ -81,15 +81,16 @@ namespace PageEditor
         }
 
         /// <summary>
-        /// 删除指定人员的指定页面的信息
+        /// 删除指定人员的指定页面的信息（保留刚保存的 mainId）
         /// </summary>
         /// <param name="pageid"></param>
         /// <param name="regid"></param>
-        public void DeleteSameByPageAndRegid(string pageid , int regid)
+        /// <param name="mainId"></param>
+        public void DeleteSameByPageAndRegid(string pageid , int regid, string mainId)
         {
             var entity = _dbHelper.Query<PageEditor.Model.Main>(null, "1=2");
-            string sql = string.Format("delete from q_main where pageid = '{0}' and regid = {1}",(pageid ?? "").Replace("'", "''"),regid);
-            _dbHelper.ExecuteNonQuery(sql);
+            string sql = string.Format("delete from q_main where pageid = '{0}' and regid = {1} and id <> :p0",(pageid ?? "").Replace("'", "''"),regid);
+            _dbHelper.ExecuteNonQuery(sql, mainId);
         }
         #endregion
 

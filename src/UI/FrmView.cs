@@ -91,10 +91,14 @@ namespace PageEditor.UI
 
         private void FrmView_Load(object sender, EventArgs e)
         {
-            // The photo is loaded only when a cid is given. Setting the image here can raise
-            // picHeader_EditValueChanged.
+            // The photo is loaded only when a cid is given. The change handler is detached
+            // meanwhile, so loading the stored photo does not save it again.
             if (_cid != 0)
+            {
+                picHeader.EditValueChanged -= picHeader_EditValueChanged;
                 picHeader.Image = new Kh_photoBFOrm().GetImageByCid(_cid);
+                picHeader.EditValueChanged += picHeader_EditValueChanged;
+            }
 
             if (_regId != 0)
                 this.RestultValueSetDT = new zybBFOrm().GetZybModuleResultValueSet(_regId, ref zybTypeDT, ref HarmFulFactorsDT);
@@ -409,8 +413,8 @@ namespace PageEditor.UI
 
             // Text boxes are prefilled only for a new questionnaire, using the result row whose id
             // equals the item Id. RestultValueSetDT is loaded in FrmView_Load only when regId is
-            // non-zero.
-            if (String.IsNullOrEmpty(_mainId))
+            // non-zero; without it the box stays empty.
+            if (String.IsNullOrEmpty(_mainId) && RestultValueSetDT != null)
             {
                 DataRow[] rows = RestultValueSetDT.Select($" id ='{item.Id}'");
                 if (rows.Length!= 0)
@@ -596,7 +600,7 @@ namespace PageEditor.UI
                                 if (String.IsNullOrEmpty(_mainId))
                                 {
                                     //职业病
-                                    tempDr[colName] = zybTypeDT.Rows.Count == 0 ? string.Empty : zybTypeDT.Rows[0][fieldName].ToString().Trim();
+                                    tempDr[colName] = zybTypeDT == null || zybTypeDT.Rows.Count == 0 ? string.Empty : zybTypeDT.Rows[0][fieldName].ToString().Trim();
                                 }
                             }
                             repositoryitemComboBox.Items.AddRange(sp);
@@ -614,7 +618,7 @@ namespace PageEditor.UI
                     }
                     else if (t.Value.Trim().Contains("kh_client_zyb"))
                     {
-                        if (String.IsNullOrEmpty(_mainId))
+                        if (String.IsNullOrEmpty(_mainId) && RestultValueSetDT != null)
                         {
                             // The cell is prefilled from the result row whose value column equals
                             // this element's Value, or left empty when no row matches.
@@ -661,6 +665,7 @@ namespace PageEditor.UI
         {
             FrmDataRange PopeditForm = new FrmDataRange(setDataRangeValue);
             PopeditForm.ShowDialog();
+            PopeditForm.Dispose();
 
 
             // The chosen range is read from a static field on FrmDataRange after the dialog
@@ -927,53 +932,60 @@ namespace PageEditor.UI
         private void windowsUIButtonPanel1_ButtonClick(object sender, DevExpress.XtraBars.Docking2010.ButtonEventArgs e)
         {
             // _flag blocks a second save from starting while one is running. It is set back to
-            // true only after the Main record has been added.
+            // true when the save ends, whether it succeeded, failed or threw.
             if (!_flag) return;
             _flag = false;
-            if (e.Button.Properties.Caption == "保存")
+            try
             {
-                Dictionary<string, List<string>> formValues = getFormValues();
-                Main main = new Main()
+                if (e.Button.Properties.Caption == "保存")
                 {
-                    Id = Guid.NewGuid().ToString("N"),// 问卷唯一标示
-                    RegId = _regId,
-                    CId = _cid,
-                    PageId = _pageId
-                };
-                // Earlier answers for this page and registration are removed first. Each save then
-                // writes a new Main with a fresh Guid, along with all of its Results.
-                _manager.DeleteSameByPageAndRegid(_pageId, _regId);
-                if (_manager.Add<Main>(main))
-                {
-                    var list = new List<Result>();
-                    formValues.ToList().ForEach(t =>
+                    Dictionary<string, List<string>> formValues = getFormValues();
+                    Main main = new Main()
                     {
-                        t.Value.ForEach(s =>
+                        Id = Guid.NewGuid().ToString("N"),// 问卷唯一标示
+                        RegId = _regId,
+                        CId = _cid,
+                        PageId = _pageId
+                    };
+                    // Each save writes a new Main with a fresh Guid, along with all of its
+                    // Results. Earlier answers for this page and registration are removed only
+                    // once both are stored.
+                    if (_manager.Add<Main>(main))
+                    {
+                        var list = new List<Result>();
+                        formValues.ToList().ForEach(t =>
                         {
-                            Result resultValue = new Result()
+                            t.Value.ForEach(s =>
                             {
-                                Key = t.Key,
-                                Value = s,
-                                MainId = main.Id,
-                                PageId = _pageId,
-                                Creator = _account
-                            };
-                            list.Add(resultValue);
+                                Result resultValue = new Result()
+                                {
+                                    Key = t.Key,
+                                    Value = s,
+                                    MainId = main.Id,
+                                    PageId = _pageId,
+                                    Creator = _account
+                                };
+                                list.Add(resultValue);
+                            });
                         });
-                    });
-                    if (_manager.AddList<Result>(list))
-                    {
-                        MessageBox.Show("保存成功");
+                        if (_manager.AddList<Result>(list))
+                        {
+                            _manager.DeleteSameByPageAndRegid(_pageId, _regId, main.Id);
+                            MessageBox.Show("保存成功");
+                        }
+                        else
+                        {
+                            // If the answers cannot be stored, the Main just added is deleted so
+                            // that no header is left without answers.
+                            _manager.Delete<Main>(main);
+                            MessageBox.Show("保存失败");
+                        }
                     }
-                    else
-                    {
-                        // If the answers cannot be stored, the Main just added is deleted so that
-                        // no header is left without answers.
-                        _manager.Delete<Main>(main);
-                        MessageBox.Show("保存失败");
-                    }
-                    _flag = true;
                 }
+            }
+            finally
+            {
+                _flag = true;
             }
         }
 
@@ -1037,10 +1049,17 @@ namespace PageEditor.UI
             else
             {
                 // Clearing the picture deletes the stored photo for this cid.
-                KPB.Delete(t_Kh_photoBE, ref error, Convert.ToInt32(_account));
-                if (!error.Equals(""))
+                try
                 {
-                    MessageBox.Show("删除照片失败，请重试！");
+                    KPB.Delete(t_Kh_photoBE, ref error, Convert.ToInt32(_account));
+                    if (!error.Equals(""))
+                    {
+                        MessageBox.Show("删除照片失败，请重试！");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "设置图片");
                 }
             }
         }

@@ -19,9 +19,9 @@ namespace PageEditor.UI
             try
             {
                 if (control.InvokeRequired)
-                    control.Invoke(action, args);
+                    control.Invoke(action);
                 else
-                    action.DynamicInvoke(args);
+                    action.DynamicInvoke();
             }
             catch (Exception ex)
             {

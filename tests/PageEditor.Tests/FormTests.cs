@@ -94,6 +94,10 @@ namespace PageEditor.Tests
             var q = new Questionnaire(_manager);
             Ui.Run(() =>
             {
+                var unregistered = new FrmView(q.PageId, 0, q.Cid, "9");
+                Assert.Empty(Ui.Dialogs(() => Ui.Show(unregistered)));
+                Assert.Equal("", Ui.Find<TextEdit>(unregistered, q.Ctrl("years")).Text);
+
                 var form = Ui.Show(new FrmView(q.PageId, q.Reg, q.Cid, "9"));
                 var years = Ui.Find<TextEdit>(form, q.Ctrl("years"));
                 Assert.Equal("8", years.Text);
@@ -188,6 +192,11 @@ namespace PageEditor.Tests
                 var years = Ui.Find<TextEdit>(form, q.Ctrl("years"));
                 Assert.Equal("12", years.Text);
                 Assert.Equal("r2", Ui.Find<RadioGroup>(form, q.Ctrl("radio")).Controls.OfType<RadioButton>().Last().Text);
+                var memo = Ui.Find<MemoEdit>(form, q.Ctrl("memo"));
+                memo.Text = new string('无', 4001);
+                ClickSave(form);
+                Assert.NotNull(_manager.GetModel<Main>($"id='{mainId}'"));
+                memo.Text = "无";
                 years.Text = "13";
                 ClickSave(form);
             });
@@ -212,8 +221,12 @@ namespace PageEditor.Tests
                 picture.Image = new Bitmap(5, 6);
                 Assert.Equal(5, new Kh_photoBFOrm().GetImageByCid(q.Cid).Width);
 
-                var reopened = Ui.Show(new FrmView(q.PageId, q.Reg, q.Cid, "9"));
+                var reopened = Ui.Show(new FrmView(q.PageId, q.Reg, q.Cid, "8"));
                 Assert.Equal(5, Ui.Find<PictureEdit>(reopened, "picHeader").Image.Width);
+                Assert.Equal(9, Db.Rows($"select modify_by from kh_photo where cid={q.Cid}").Rows[0][0]);
+                var doctor = Ui.Show(new FrmView(q.PageId, q.Reg, q.Cid, "医生"));
+                Assert.Single(Ui.Dialogs(() => Ui.Find<PictureEdit>(doctor, "picHeader").ContextMenuStrip.Items[1].PerformClick()));
+                Assert.Equal(1, Db.Count($"select count(*) from kh_photo where cid={q.Cid}"));
 
                 Assert.Empty(Ui.Dialogs(() => picture.ContextMenuStrip.Items[1].PerformClick()));
                 Assert.Null(picture.Image);

@@ -164,15 +164,16 @@ namespace PageEditor.Tests
             {
                 new Main { Id = Db.NewId(), PageId = pageId, RegId = reg },
                 new Main { Id = Db.NewId(), PageId = pageId, RegId = reg + 1000000 },
-                new Main { Id = Db.NewId(), PageId = "other" + pageId, RegId = reg }
+                new Main { Id = Db.NewId(), PageId = "other" + pageId, RegId = reg },
+                new Main { Id = Db.NewId(), PageId = pageId, RegId = reg }
             };
             Assert.True(_manager.AddList(mains));
             Assert.True(_manager.Add(new Result { MainId = mains[0].Id, Key = "k", Value = "v" }));
 
-            _manager.DeleteSameByPageAndRegid(pageId, reg);
+            _manager.DeleteSameByPageAndRegid(pageId, reg, mains[3].Id);
             Assert.Null(_manager.GetModel<Main>($"id='{mains[0].Id}'"));
             Assert.Empty(_manager.GetList<Result>($"mainid='{mains[0].Id}'"));
-            Assert.Equal(2, _manager.GetList<Main>($"id in ('{mains[1].Id}', '{mains[2].Id}')").Count);
+            Assert.Equal(3, _manager.GetList<Main>($"id in ('{mains[1].Id}', '{mains[2].Id}', '{mains[3].Id}')").Count);
         }
     }
 }
