@@ -459,7 +459,7 @@ namespace PageEditor
             }
             else if (copyModel is Group)
             {
-                var staticModel = GetModel<Module>(string.Format("ID='{0}'",(toId ?? "").Replace("'", "''")));
+                var toModel = GetModel<Module>(string.Format("ID='{0}'",(toId ?? "").Replace("'", "''")));
                 list.ForEach(t =>
                 {
                     if (t is Group)
@@ -468,7 +468,7 @@ namespace PageEditor
                         model.PageId = toPageId;
                         if (!string.IsNullOrEmpty(model.ModuleId))
                         {
-                            model.ModuleId = staticModel.Id;
+                            model.ModuleId = toModel.Id;
                         }
                         model.Remark = string.Format("copy at {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
@@ -478,7 +478,7 @@ namespace PageEditor
                         model.PageId = toPageId;
                         if (!string.IsNullOrEmpty(model.ModuleId))
                         {
-                            model.ModuleId = staticModel.Id;
+                            model.ModuleId = toModel.Id;
                         }
                         if (!string.IsNullOrEmpty(model.GroupId))
                         {
@@ -502,7 +502,7 @@ namespace PageEditor
             }
             else if (copyModel is Item)
             {
-                var staticModel = GetModel<Group>(string.Format("ID='{0}'", (toId ?? "").Replace("'", "''")));
+                var toModel = GetModel<Group>(string.Format("ID='{0}'", (toId ?? "").Replace("'", "''")));
                 list.ForEach(t =>
                 {
                     if (t is Item)
@@ -511,12 +511,12 @@ namespace PageEditor
                         model.PageId = toPageId;
                         if (!string.IsNullOrEmpty(model.ModuleId))
                         {
-                            model.ModuleId = staticModel.ModuleId;
+                            model.ModuleId = toModel.ModuleId;
                         }
                         if (!string.IsNullOrEmpty(model.GroupId))
                         {
                             // 将group的id替换成粘贴到的group的id
-                            model.GroupId = staticModel.Id;
+                            model.GroupId = toModel.Id;
                         }
                         model.Remark = string.Format("copy at {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
@@ -535,7 +535,7 @@ namespace PageEditor
             }
             else if (copyModel is Element)
             {
-                var staticModel = GetModel<Item>(string.Format("ID='{0}'", (toId ?? "").Replace("'", "''")));
+                var toModel = GetModel<Item>(string.Format("ID='{0}'", (toId ?? "").Replace("'", "''")));
                 list.ForEach(t =>
                 {
                     if (t is Element)
@@ -544,7 +544,7 @@ namespace PageEditor
                         model.PageId = toPageId;
                         if (!string.IsNullOrEmpty(model.ItemId))
                         {
-                            model.ItemId = staticModel.Id;
+                            model.ItemId = toModel.Id;
                         }
                         model.Remark = string.Format("copy at {0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     }

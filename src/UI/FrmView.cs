@@ -28,7 +28,7 @@ namespace PageEditor.UI
         /// <summary>
         /// 体格检查数据
         /// </summary>
-        DataTable RestultValueSetDT;
+        DataTable ResultValueSetDT;
         /// <summary>
         /// 职业病检查数据
         /// </summary>
@@ -45,7 +45,7 @@ namespace PageEditor.UI
         private string _mainId = null;
         private Boolean _canSave = true;
         private Manager _manager = new Manager();
-        private Boolean _flag = true;
+        private Boolean _saveIdle = true;
 
         #endregion 参数
 
@@ -101,7 +101,7 @@ namespace PageEditor.UI
             }
 
             if (_regId != 0)
-                this.RestultValueSetDT = new zybBFOrm().GetZybModuleResultValueSet(_regId, ref zybTypeDT, ref HarmFulFactorsDT);
+                this.ResultValueSetDT = new zybBFOrm().GetZybModuleResultValueSet(_regId, ref zybTypeDT, ref HarmFulFactorsDT);
             
             PageEditor.Model.Page page = _manager.GetModel<PageEditor.Model.Page>(string.Format("id='{0}'", escapeSql(_pageId)));
             if (page != null)
@@ -130,12 +130,12 @@ namespace PageEditor.UI
                 // up by control name.
                 if (!String.IsNullOrEmpty(_mainId))
                 {
-                    List<Result> resultLisit = _manager.GetList<Result>(string.Format("MainId='{0}'", escapeSql(_mainId)));
+                    List<Result> resultList = _manager.GetList<Result>(string.Format("MainId='{0}'", escapeSql(_mainId)));
                     List<Control> ctrlList = getAllCtrlsByForm(layoutControl);
                     ctrlList.ForEach(ctrl =>
                     {
                         if (ctrl.Name.StartsWith("ctrl_"))
-                            setControlValue(ctrl, resultLisit);
+                            setControlValue(ctrl, resultList);
                     });
                 }
             }
@@ -412,11 +412,11 @@ namespace PageEditor.UI
             layoutControlItem.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.UseParentOptions;
 
             // Text boxes are prefilled only for a new questionnaire, using the result row whose id
-            // equals the item Id. RestultValueSetDT is loaded in FrmView_Load only when regId is
+            // equals the item Id. ResultValueSetDT is loaded in FrmView_Load only when regId is
             // non-zero; without it the box stays empty.
-            if (String.IsNullOrEmpty(_mainId) && RestultValueSetDT != null)
+            if (String.IsNullOrEmpty(_mainId) && ResultValueSetDT != null)
             {
-                DataRow[] rows = RestultValueSetDT.Select($" id ='{item.Id}'");
+                DataRow[] rows = ResultValueSetDT.Select($" id ='{item.Id}'");
                 if (rows.Length!= 0)
                     textBox.Text = rows[0]["RealValue"].ToString().Trim();
             }
@@ -573,22 +573,22 @@ namespace PageEditor.UI
                     else if (t.Value.Trim().Contains("control."))
                     {
                         // Values have the form "control.<kind>_<field>". For example,
-                        // "control.comboxCanEdit_HaveOrNo" gives w = "comboxCanEdit_HaveOrNo" and
-                        // fieldName = "HaveOrNo".
-                        string w = t.Value.Trim().Split('.')[1];
-                        if (w.Contains("combox"))
+                        // "control.comboxCanEdit_HaveOrNo" gives controlSpec = "comboxCanEdit_HaveOrNo"
+                        // and fieldName = "HaveOrNo".
+                        string controlSpec = t.Value.Trim().Split('.')[1];
+                        if (controlSpec.Contains("combox"))
                         {
                             RepositoryItemComboBox repositoryitemComboBox = new RepositoryItemComboBox();
                             // Only "comboxCanEdit" lets the user type free text. Plain "combox"
                             // limits the cell to the listed choices.
-                            repositoryitemComboBox.TextEditStyle = w.Contains("comboxCanEdit") ? TextEditStyles.Standard : TextEditStyles.HideTextEditor;
-                            string fieldName = w.Split('_')[1];
-                            List<String> sp = new List<string>();
+                            repositoryitemComboBox.TextEditStyle = controlSpec.Contains("comboxCanEdit") ? TextEditStyles.Standard : TextEditStyles.HideTextEditor;
+                            string fieldName = controlSpec.Split('_')[1];
+                            List<String> choices = new List<string>();
                             // "HaveOrNo" uses the fixed choices 有 and 无, and a new questionnaire
                             // defaults to 有. Any other field loads its choices by field name.
                             if (fieldName == "HaveOrNo")
                             {
-                                sp.AddRange(new List<string> { "有", "无" });
+                                choices.AddRange(new List<string> { "有", "无" });
                                 if (String.IsNullOrEmpty(_mainId))
                                 {
                                     tempDr[colName] = "有";
@@ -596,18 +596,18 @@ namespace PageEditor.UI
                             }
                             else
                             {
-                                sp = new zybBFOrm().GetZyb_ZdbList(fieldName);
+                                choices = new zybBFOrm().GetZyb_ZdbList(fieldName);
                                 if (String.IsNullOrEmpty(_mainId))
                                 {
                                     //职业病
                                     tempDr[colName] = zybTypeDT == null || zybTypeDT.Rows.Count == 0 ? string.Empty : zybTypeDT.Rows[0][fieldName].ToString().Trim();
                                 }
                             }
-                            repositoryitemComboBox.Items.AddRange(sp);
+                            repositoryitemComboBox.Items.AddRange(choices);
 
                             gdv.Columns[colName].ColumnEdit = repositoryitemComboBox;
                         }
-                        else if (w.Contains("btnEdit"))
+                        else if (controlSpec.Contains("btnEdit"))
                         {
                             RepositoryItemButtonEdit repositoryItemButtonEdit = new RepositoryItemButtonEdit();
                             repositoryItemButtonEdit.ButtonClick += RepositoryItemButtonEdit_ButtonClick;
@@ -618,11 +618,11 @@ namespace PageEditor.UI
                     }
                     else if (t.Value.Trim().Contains("kh_client_zyb"))
                     {
-                        if (String.IsNullOrEmpty(_mainId) && RestultValueSetDT != null)
+                        if (String.IsNullOrEmpty(_mainId) && ResultValueSetDT != null)
                         {
                             // The cell is prefilled from the result row whose value column equals
                             // this element's Value, or left empty when no row matches.
-                            DataRow[] rows = RestultValueSetDT.Select($" value='{t.Value.Trim()}' ");
+                            DataRow[] rows = ResultValueSetDT.Select($" value='{t.Value.Trim()}' ");
 
                             tempDr[colName] = rows.Length!=0? rows[0]["RealValue"].ToString().Trim():string.Empty;
 
@@ -663,9 +663,9 @@ namespace PageEditor.UI
 
         private void RepositoryItemButtonEdit_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            FrmDataRange PopeditForm = new FrmDataRange(setDataRangeValue);
-            PopeditForm.ShowDialog();
-            PopeditForm.Dispose();
+            FrmDataRange dataRangeForm = new FrmDataRange(setDataRangeValue);
+            dataRangeForm.ShowDialog();
+            dataRangeForm.Dispose();
 
 
             // The chosen range is read from a static field on FrmDataRange after the dialog
@@ -931,10 +931,10 @@ namespace PageEditor.UI
         /// <param name="e"></param>
         private void windowsUIButtonPanel1_ButtonClick(object sender, DevExpress.XtraBars.Docking2010.ButtonEventArgs e)
         {
-            // _flag blocks a second save from starting while one is running. It is set back to
-            // true when the save ends, whether it succeeded, failed or threw.
-            if (!_flag) return;
-            _flag = false;
+            // _saveIdle is false while a save runs, so a second save cannot start. It is set back
+            // to true when the save ends, whether it succeeded, failed or threw.
+            if (!_saveIdle) return;
+            _saveIdle = false;
             try
             {
                 if (e.Button.Properties.Caption == "保存")
@@ -985,7 +985,7 @@ namespace PageEditor.UI
             }
             finally
             {
-                _flag = true;
+                _saveIdle = true;
             }
         }
 
