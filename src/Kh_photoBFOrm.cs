@@ -32,8 +32,7 @@ namespace PageEditor
             // The int parameter keeps the concatenated value numeric; returns every photo row for
             // the customer, possibly none.
             string sql = "select  PHOTO_ID , CID , PHOTO , CREATE_BY , MODIFY_BY , CREATETIME , MODIFYTIME , USE_STATE_ID , PHOTO_MEMO from kh_photo where CID = " + cid;
-            DataSet ds = new DataSet();
-            ds = this.oda.ExecuteDataset(CommandType.Text, sql);
+            DataSet ds = this.oda.ExecuteDataset(CommandType.Text, sql);
             // Table 0 is the only result set of the single select; an empty table means the
             // customer has no photo.
             DataTable dataTable = ds.Tables[0];

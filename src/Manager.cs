@@ -22,7 +22,7 @@ namespace PageEditor
         /// <returns></returns>
         public bool Add<T>(T t) where T:new()
         {
-            return _dbHelper.Add(t)>0?true:false;
+            return _dbHelper.Add(t) > 0;
         }
         /// <summary>
         /// 批量增加
@@ -32,7 +32,7 @@ namespace PageEditor
         /// <returns></returns>
         public bool AddList<T>(List<T> list) where T:new()
         {
-           return _dbHelper.AddList<T>(list)>0?true:false;
+           return _dbHelper.AddList<T>(list) > 0;
         }
 
 
@@ -66,7 +66,7 @@ namespace PageEditor
         /// <returns></returns>
         public bool Modify<T>(T t) where T : new()
         {
-            return _dbHelper.Update<T>(t)>0?true:false;
+            return _dbHelper.Update<T>(t) > 0;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace PageEditor
         /// <returns></returns>
         public bool Delete<T>(T t) where T : new()
         {
-            return _dbHelper.Delete<T>(t)>0?true:false;
+            return _dbHelper.Delete<T>(t) > 0;
         }
 
         /// <summary>
@@ -88,7 +88,6 @@ namespace PageEditor
         /// <param name="mainId"></param>
         public void DeleteSameByPageAndRegid(string pageid , int regid, string mainId)
         {
-            var entity = _dbHelper.Query<PageEditor.Model.Main>(null, "1=2");
             string sql = string.Format("delete from q_main where pageid = '{0}' and regid = {1} and id <> :p0",(pageid ?? "").Replace("'", "''"),regid);
             _dbHelper.ExecuteNonQuery(sql, mainId);
         }
@@ -120,7 +119,6 @@ namespace PageEditor
 
         public DataTable GetMains(int cid = -1, int regid = -1)
         {
-            var entity = _dbHelper.Query< PageEditor.Model.Main>(null, "1=2");
             string where = "1=1";
             if (cid >= 0)
             {

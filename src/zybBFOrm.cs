@@ -182,10 +182,9 @@ namespace PageEditor
         /// <returns></returns>
         public string GetStringValue(string sql)
         {
-            string str = string.Empty;
             DataTable dt = oda.ExecuteDataset(sql).Tables[0];
             // No rows gives ''. A DBNull first cell also gives '', because its ToString is empty.
-            str = dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString().Trim();
+            string str = dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString().Trim();
 
             return str;
         }

@@ -172,8 +172,7 @@ namespace PageEditor.UI
             createItem(itemList, elementList, layoutControl);
             // This pass runs after every module, group and question has been added. That way each
             // "layout_" container gets its trailing empty space below its own items.
-            List<Control> ctrlList = new List<Control>();
-            ctrlList = getAllCtrlsByForm(layoutControl);
+            List<Control> ctrlList = getAllCtrlsByForm(layoutControl);
             ctrlList.ForEach(ctrl =>
             {
                 if (ctrl is LayoutControl && ctrl.Name.StartsWith("layout_"))
@@ -276,9 +275,7 @@ namespace PageEditor.UI
                 }
                 else if (!String.IsNullOrEmpty(t.ModuleId))
                 {
-                    // This branch is only reached when ModuleId is non-empty, so the name always
-                    // becomes "layout_{ModuleId}".
-                    string layoutName = String.IsNullOrEmpty(t.ModuleId) ? layout.Name : string.Format("layout_{0}", t.ModuleId);
+                    string layoutName = string.Format("layout_{0}", t.ModuleId);
                     LayoutControl curLayout = (LayoutControl)layout.Controls.Find(layoutName, true)[0];
                     createElement(curLayout, t, elementList);
                 }
@@ -350,11 +347,9 @@ namespace PageEditor.UI
             }
             layoutControlItem.Padding = new DevExpress.XtraLayout.Utils.Padding(3, 3, 3, 10);
             layoutControlItem.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.UseParentOptions;
-            int count = 0;
             elementList.Where(t => t.ItemId == item.Id).ToList().ForEach(t =>
             {
                 combox.Properties.Items.Add(t.Name);
-                ++count;
             });
         }
 
@@ -375,11 +370,9 @@ namespace PageEditor.UI
             }
             layoutControlItem.Padding = new DevExpress.XtraLayout.Utils.Padding(3, 3, 3, 10);
             layoutControlItem.TextAlignMode = DevExpress.XtraLayout.TextAlignModeItem.UseParentOptions;
-            int count = 0;
             elementList.Where(t => t.ItemId == item.Id).ToList().ForEach(t =>
             {
                 cheCombox.Properties.Items.Add(t.Name);
-                ++count;
             });
         }
 
